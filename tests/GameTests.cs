@@ -159,7 +159,7 @@ public class GameTests
     {
         WalkNearTheMonster();
         for (int i = 0; i < 6000 && player.activeSelf; i++) Host.Frame(1 / 60f);
-        Assert.Equal(("lost", "0"), (Screen, gm.playerblood_text.text));
+        Assert.Equal(("lost", "0", false), (Screen, gm.playerblood_text.text, player.activeSelf));
         Gamepad.Set("rightTrigger", 1);
         Assert.Empty(Bullets);
     }
