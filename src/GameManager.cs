@@ -109,8 +109,8 @@ public class GameManager : MonoBehaviour
         // Stored as 10000 minus elapsed seconds, so a faster finish gives a larger value, e.g.
         // 42.5 s is saved as 9957.5. This overwrites timer_f, so call it only once per game.
         timer_f = 10000f - timer_f;
-        // The name entered becomes the database key directly, so each name holds one record.
-        var DBTask = DBreference.Child("Score").Child(username_input.text).Child("Time").SetValueAsync(timer_f.ToString());
+        // The name entered becomes the database key, so each name holds one record.
+        var DBTask = DBreference.Child("Score").Child(UserKey()).Child("Time").SetValueAsync(timer_f.ToString());
 
         yield return new WaitUntil(predicate: () => DBTask.IsCompleted);
 
@@ -120,13 +120,19 @@ public class GameManager : MonoBehaviour
         }
     }
 
+    // A key may not hold / . # $ [ ] or control characters, so those become _.
+    private string UserKey()
+    {
+        return string.Concat(username_input.text.Select(c => "/.#$[]".Contains(c) || char.IsControl(c) ? '_' : c));
+    }
+
     /// <summary>
     /// Uploads only when no record exists under this name; a taken name shows the warning and
     /// refocuses the input for another try.
     /// </summary>
     private IEnumerator FindSameData()
     {
-        var DBTask = DBreference.Child("Score").Child(username_input.text).GetValueAsync();
+        var DBTask = DBreference.Child("Score").Child(UserKey()).GetValueAsync();
 
         yield return new WaitUntil(predicate: () => DBTask.IsCompleted);
 

@@ -208,5 +208,8 @@ public class GameTests
         Upload("bob", 3);
         Assert.Equal(("playing", true, true), (Screen, gm.Worning_text.activeSelf, gm.username_field.isFocused));
         Assert.Equal(stored, File.ReadAllText(file));
+        Upload("x/y.z", 4); //made one valid key
+        Assert.Equal("score", Screen);
+        Assert.Contains("x_y_z", Texts("Name"));
     }
 }

@@ -52,7 +52,10 @@ namespace Firebase.Database
     {
         internal DatabaseReference(string[] path) : base(path) { }
 
-        public DatabaseReference Child(string pathString) => new DatabaseReference(path.Append(pathString).ToArray());
+        // "/" separates keys; keys may not hold . # $ [ ]
+        public DatabaseReference Child(string pathString) => pathString.IndexOfAny(".#$[]".ToCharArray()) < 0
+            ? new DatabaseReference(path.Concat(pathString.Split('/', StringSplitOptions.RemoveEmptyEntries)).ToArray())
+            : throw new ArgumentException("Invalid database path: " + pathString);
 
         public Task SetValueAsync(object value) => FirebaseDatabase.Run(() =>
         {
