@@ -57,8 +57,8 @@ public class playerMove : MonoBehaviour
         Vector3 move_XZ = new Vector3(move.x, 0 , move.y) * 4 * Time.deltaTime;
         transform.Translate(move_XZ, Space.Self);
 
-        Vector3 rotate_XZ = new Vector3(0, rotate.x , 0) * 70 * Time.deltaTime;
+        Vector3 rotate_LR = new Vector3(0, rotate.x , 0) * 70 * Time.deltaTime;
         // Yaw is applied in world space, keeping the body upright, at up to 70 degrees per second.
-        transform.Rotate(rotate_XZ, Space.World);
+        transform.Rotate(rotate_LR, Space.World);
     }
 }
