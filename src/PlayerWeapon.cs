@@ -47,12 +47,12 @@ public class PlayerWeapon : MonoBehaviour
             // shooter as it spawns.
             Physics.IgnoreCollision(bullet.GetComponent<Collider>(), bulletSpawn.parent.GetComponent<Collider>());
             bullet.transform.position = bulletSpawn.position;
-            var rotationX = bullet.transform.rotation.eulerAngles;
+            var bulletAngles = bullet.transform.rotation.eulerAngles;
 
             // Copies only this object's yaw onto the bullet; the impulse below uses
             // bulletSpawn.forward, so pitch affects the flight direction but not the bullet's
             // facing.
-            bullet.transform.rotation = Quaternion.Euler(rotationX.x, transform.eulerAngles.y, rotationX.z);
+            bullet.transform.rotation = Quaternion.Euler(bulletAngles.x, transform.eulerAngles.y, bulletAngles.z);
             
             bullet.GetComponent<Rigidbody>().AddForce(bulletSpawn.forward*bulletSpeed, ForceMode.Impulse);
             StartCoroutine(DistoryBulletAfterTime(bullet, lifeTime));
