@@ -179,7 +179,7 @@ public class GameManager : MonoBehaviour
             // Reversed so the largest stored value, the fastest time, fills the first slot.
             foreach (var childSnapshot in snapshot.Children.Reverse())
             {
-                var username = childSnapshot.Key.ToString();
+                var username = childSnapshot.Key;
                 var time = float.Parse(childSnapshot.Child("Time").Value.ToString());
                 
                 // Slots follow the order FindGameObjectsWithTag returns, which need not match the
